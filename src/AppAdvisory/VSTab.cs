@@ -1,0 +1,8 @@
+namespace AppAdvisory
+{
+    public enum VSTab
+    {
+        Welcome,
+        AdsSettings,
+    }
+}

@@ -1,0 +1,6 @@
+public enum ChildrenPrivacy
+{
+    ChildDirected,
+    NotChildDirected,
+    NONE,
+}

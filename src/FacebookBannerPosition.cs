@@ -1,0 +1,5 @@
+public enum FacebookBannerPosition
+{
+    Top,
+    Bottom,
+}

@@ -1,0 +1,24 @@
+using System;
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    /// <summary>
+    /// IsLoaded lets callers check readiness before ShowInterstitial. The events match the banner
+    /// client's set.
+    /// </summary>
+    public interface IInterstitialClient
+    {
+        event EventHandler<EventArgs> OnAdLoaded;
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        event EventHandler<EventArgs> OnAdOpening;
+        event EventHandler<EventArgs> OnAdClosed; 
+        event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        void CreateInterstitialAd(string adUnitId);
+        void LoadAd(AdRequest request);
+        bool IsLoaded();
+        void ShowInterstitial();
+        void DestroyInterstitial();
+    }
+}

@@ -1,0 +1,5 @@
+public enum IAPItemType
+{
+    IAP_PROD_UnlockBasic,
+    IAP_PROD_UnlockAdvance,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// KMADManager's interstitial list uses the Admob and Chartboost entries.
+/// </summary>
+public enum InterstitialNetwork
+{
+    Admob,
+    Chartboost,
+    NULL,
+}

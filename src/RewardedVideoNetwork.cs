@@ -1,0 +1,6 @@
+public enum RewardedVideoNetwork
+{
+    Admob,
+    Chartboost,
+    NULL,
+}
