@@ -13,6 +13,11 @@ public partial class GameMenuController : MonoBehaviour
 
     private void InitBigLevelMenuData()
     {
+        GlobalManager.isLoadAdvanceLevel = false;
+        int curUnlockBigLevel = ScoreManager.GetCurUnlockBigLevel();
+        for (int i = 0; i < bigLevelItems.Length; i++) {
+            NGUITools.SetActive(bigLevelItems[i], i < curUnlockBigLevel);
+        }
     }
 
     public void BackToSmallLevelMenu()
@@ -23,6 +28,9 @@ public partial class GameMenuController : MonoBehaviour
 
     public void DoInitSmallLevelMenuData(int bigLevelNumber)
     {
+        GlobalManager.curBigLevel = bigLevelNumber;
+        GlobalManager.isLoadAdvanceLevel = false;
+        SetupStars();
     }
 
     public void InitAdvanceLevelMenuData()
@@ -30,8 +38,22 @@ public partial class GameMenuController : MonoBehaviour
         DoInitAdvanceLevelMenuData(GlobalManager.curBigLevel);
     }
 
+    /// <summary>
+    /// The group's basic stars are read before the switch to advanced mode, whose keys differ.
+    /// </summary>
     public void DoInitAdvanceLevelMenuData(int bigLevelNumber)
     {
+        GlobalManager.curBigLevel = bigLevelNumber;
+        GlobalManager.isLoadAdvanceLevel = false;
+        int basicStars = ScoreManager.GetBigLevelTotalScore(bigLevelNumber, 12);
+        GlobalManager.isLoadAdvanceLevel = true;
+
+        bool isUnlocked = basicStars >= starNumForUnlockAdvLevel
+            || ScoreManager.GetHasBuyIAP(ScoreManager.IAPUnlockAdvLevelsKey) == 1;
+        foreach (GameObject advanceLevel in advanceLevels) {
+            NGUITools.SetActive(advanceLevel, isUnlocked);
+        }
+        NGUITools.SetActive(advLevelHelp, !isUnlocked);
     }
 
     private void LoadAdvanceLevel()
@@ -67,9 +89,12 @@ public partial class GameMenuController : MonoBehaviour
         RelationManager<SoundController>.GetInstance().PlayMenuSound(1);
     }
 
-    private void SelectSmallLevel()
+    /// <summary>
+    /// NGUI button messages pass the button's object; items are named by their number.
+    /// </summary>
+    private void SelectSmallLevel(GameObject go)
     {
-        GlobalManager.curSmallLevel = 3;
+        GlobalManager.curSmallLevel = int.Parse(go.name);
     }
 
     /// <summary>
@@ -90,9 +115,9 @@ public partial class GameMenuController : MonoBehaviour
         }
 
         if (RelationManager<SoundController>.GetInstance().IsSoundOn()) {
-            soundToggler.SendMessage("SetToggleState", "on");
+            soundToggler.SendMessage("SetToggleOnOff", true);
         } else {
-            soundToggler.SendMessage("SetToggleState", "off");
+            soundToggler.SendMessage("SetToggleOnOff", false);
         }
     }
 

@@ -14,6 +14,8 @@ public class GlobalManager : MonoBehaviour {
 		
 		public static int TOTAL_BIG_LEVEL_NUM = 4;
 		
+		public const string isFullScreenKey = "isFullScreen";
+		
 		public static bool isRunFromMenu = false;
 		public static bool isRunFromGameScene = false;
 		public static bool isLoadAdvanceLevel = false;

@@ -65,13 +65,13 @@ public class IAPController : MonoBehaviour {
 	{
 		ShowConnectingiTunesPanel();
 
-		currentIAPProduct = StoreManager.GE_IAP_BUY_UNLOCK_BASIC_LEVEL;
+		currentIAPProduct = IAPItems.IAP_PROD_UnlockBasic;
 		KM3rdSDKManager.Instance.GAChargeRequest(currentIAPProduct, 1.99f, 1.99f);
 		if(KMGlobalVar.isMobile == false)
 		{
 			StartCoroutine(FakePurchase(currentIAPProduct));
 		}
-		IAP.purchaseNonconsumableProduct(StoreManager.GE_IAP_BUY_UNLOCK_BASIC_LEVEL, (didSucceed, error ) =>
+		IAP.purchaseNonconsumableProduct(IAPItems.IAP_PROD_UnlockBasic, (didSucceed, error ) =>
 		{
 				Debug.Log("purchasing product com.prilabex.robotbrosdeluxefree.unlockbasiclevels result: " + didSucceed);
 				if(!didSucceed)
@@ -81,7 +81,7 @@ public class IAPController : MonoBehaviour {
 				
 				if(didSucceed)
 				{
-					PurchaseSucceed(StoreManager.GE_IAP_BUY_UNLOCK_BASIC_LEVEL);
+					PurchaseSucceed(IAPItems.IAP_PROD_UnlockBasic);
 				}
 		});
 	}
@@ -90,13 +90,13 @@ public class IAPController : MonoBehaviour {
 	{
 		ShowConnectingiTunesPanel();
 		
-		currentIAPProduct = StoreManager.GE_IAP_BUY_UNLOCK_ADVANCE_LEVEL;
+		currentIAPProduct = IAPItems.IAP_PROD_UnlockAdvance;
 		KM3rdSDKManager.Instance.GAChargeRequest(currentIAPProduct, 1.99f, 1.99f);
 		if(KMGlobalVar.isMobile == false)
 		{
 			StartCoroutine(FakePurchase(currentIAPProduct));
 		}
-		IAP.purchaseNonconsumableProduct(StoreManager.GE_IAP_BUY_UNLOCK_ADVANCE_LEVEL, (didSucceed, error ) =>
+		IAP.purchaseNonconsumableProduct(IAPItems.IAP_PROD_UnlockAdvance, (didSucceed, error ) =>
 		{
 				Debug.Log("purchasing product com.prilabex.robotbrosdeluxefree.unlockadvancelevels result: " + didSucceed);
 				if(!didSucceed)
@@ -106,7 +106,7 @@ public class IAPController : MonoBehaviour {
 				
 				if(didSucceed)
 				{
-					PurchaseSucceed(StoreManager.GE_IAP_BUY_UNLOCK_ADVANCE_LEVEL);
+					PurchaseSucceed(IAPItems.IAP_PROD_UnlockAdvance);
 				}
 		});
 	}
@@ -116,13 +116,13 @@ public class IAPController : MonoBehaviour {
 	{		
 		ShowConnectingiTunesPanel();
 		
-		currentIAPProduct = StoreManager.GE_IAP_REMOVE_ADS;
+		currentIAPProduct = IAPItems.IAP_PROD_RemoveADs;
 		KM3rdSDKManager.Instance.GAChargeRequest(currentIAPProduct, 0.99f, 0.99f);
 		if(KMGlobalVar.isMobile == false)
 		{
 			StartCoroutine(FakePurchase(currentIAPProduct));
 		}
-		IAP.purchaseNonconsumableProduct(StoreManager.GE_IAP_REMOVE_ADS, (didSucceed, error ) =>
+		IAP.purchaseNonconsumableProduct(IAPItems.IAP_PROD_RemoveADs, (didSucceed, error ) =>
 		{
 				Debug.Log("purchasing product com.prilabex.robobrosdeluxefree.removeads result: " + didSucceed);
 				if(!didSucceed)
@@ -132,7 +132,7 @@ public class IAPController : MonoBehaviour {
 				
 				if(didSucceed)
 				{
-					PurchaseSucceed(StoreManager.GE_IAP_REMOVE_ADS);
+					PurchaseSucceed(IAPItems.IAP_PROD_RemoveADs);
 				}
 		});
 	}
@@ -141,13 +141,13 @@ public class IAPController : MonoBehaviour {
 	{
 		ShowConnectingiTunesPanel();
 		
-		currentIAPProduct = StoreManager.GE_IAP_FULL_VERSION;
+		currentIAPProduct = IAPItems.IAP_PROD_BuyFullVersion;
 		KM3rdSDKManager.Instance.GAChargeRequest(currentIAPProduct, 1.99f, 1.99f);
 		if(KMGlobalVar.isMobile == false)
 		{
 			StartCoroutine(FakePurchase(currentIAPProduct));
 		}
-		IAP.purchaseNonconsumableProduct(StoreManager.GE_IAP_FULL_VERSION, (didSucceed, error ) =>
+		IAP.purchaseNonconsumableProduct(IAPItems.IAP_PROD_BuyFullVersion, (didSucceed, error ) =>
 		{
 				Debug.Log("purchasing product com.prilabex.robotbrosdeluxefree.fulllevelpackage result: " + didSucceed);
 				if(!didSucceed)
@@ -157,7 +157,7 @@ public class IAPController : MonoBehaviour {
 				
 				if(didSucceed)
 				{
-					PurchaseSucceed(StoreManager.GE_IAP_FULL_VERSION);
+					PurchaseSucceed(IAPItems.IAP_PROD_BuyFullVersion);
 				}
 		});
 	}
@@ -207,19 +207,19 @@ public class IAPController : MonoBehaviour {
 	{
 		switch(productIdentifier)
 		{
-			case StoreManager.GE_IAP_BUY_UNLOCK_BASIC_LEVEL:
+			case IAPItems.IAP_PROD_UnlockBasic:
 
 				ScoreManager.UnlockAllBasicLevels();
 				break;
-			case StoreManager.GE_IAP_BUY_UNLOCK_ADVANCE_LEVEL:
+			case IAPItems.IAP_PROD_UnlockAdvance:
 
 				ScoreManager.UnlockAdvanceLevel();
 				break;
-			case StoreManager.GE_IAP_REMOVE_ADS:
+			case IAPItems.IAP_PROD_RemoveADs:
 
 				ScoreManager.BuyRemoveADs();
 				break;
-			case StoreManager.GE_IAP_FULL_VERSION:
+			case IAPItems.IAP_PROD_BuyFullVersion:
 
 				ScoreManager.BuyFullVersion();
 				break;

@@ -11,11 +11,11 @@ public class IAPItemsRequest : MonoBehaviour {
 		{
 			case IAPItemType.IAP_PROD_UnlockBasic:
 
-				iapController.SendMessage("RequestIAPProductData", StoreManager.GE_IAP_BUY_UNLOCK_BASIC_LEVEL);
+				iapController.SendMessage("GetAllProductsData", IAPItems.IAP_PROD_UnlockBasic);
 				break;
 			case IAPItemType.IAP_PROD_UnlockAdvance:
 
-				iapController.SendMessage("RequestIAPProductData", StoreManager.GE_IAP_BUY_UNLOCK_ADVANCE_LEVEL);
+				iapController.SendMessage("GetAllProductsData", IAPItems.IAP_PROD_UnlockAdvance);
 				break;
 		}
 	}

@@ -61,4 +61,11 @@ public class KMGlobalVar
 	/// </summary>
 	public static readonly int showAdFromLevel = 2;
 
+	public enum pauseGameMenu { GAME_OVER = 4 }
+
+	/// <summary>
+	/// The rate prompt comes one level before a group ends: free groups end at 4, paid at 9.
+	/// </summary>
+	public enum pauseAdMax { FREE = 3, PAID = 8 }
+
 }

@@ -82,6 +82,7 @@ public class KMPushManager : MonoBehaviour
 		if (isParamsLoaded && !isFetchingData && !isImageLoaded)
 		{
 			isFetchingData = true ; 
+			ShowAppInfo();
 		}
 	}
 	#endregion

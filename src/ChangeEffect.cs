@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ChangeEffect : MonoBehaviour
+{
+	void StartEffect()
+	{
+		foreach (ParticleEmitter emitter in GetComponentsInChildren<ParticleEmitter>())
+			emitter.emit = true;
+	}
+}
