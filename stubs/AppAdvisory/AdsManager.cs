@@ -23,7 +23,6 @@ namespace AppAdvisory.Ads
 		/// <summary>An AdPosition value.</summary>
 		public object AdmobBannerPosition;
 
-		private static readonly System.Random random = new System.Random();
 		private int nextInterstitial;
 		private object cachedInterstitial;
 		private bool bannerShown;
@@ -85,7 +84,7 @@ namespace AppAdvisory.Ads
 			int index;
 			if (randomize)
 			{
-				index = random.Next(interstitialNetworks.Count);
+				index = UnityEngine.Random.Range(0, interstitialNetworks.Count);
 			}
 			else
 			{
