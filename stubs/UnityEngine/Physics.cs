@@ -141,8 +141,10 @@ namespace UnityEngine
 			return list;
 		}
 
+		// Parts of one body: an object with its own children, unless a child is a body of its own (its own Rigidbody).
 		static bool Related(Collider a, Collider b)
 		{
+			if (a.attachedRigidbody != b.attachedRigidbody) return false;
 			for (Transform t = a.transform; t != null; t = t.parent) if (t == b.transform) return true;
 			for (Transform t = b.transform; t != null; t = t.parent) if (t == a.transform) return true;
 			return false;
