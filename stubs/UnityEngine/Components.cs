@@ -167,9 +167,10 @@ namespace UnityEngine
 		{
 			AnimationState s = this[name];
 			if (s == null) return false;
-			foreach (AnimationState o in States()) if (o.layer == s.layer) o.enabled = false;
+			// A state already playing is not rewound; the others on its layer stop.
+			foreach (AnimationState o in States()) if (o.layer == s.layer && o != s) o.enabled = false;
+			if (!s.enabled) s.time = 0;
 			s.enabled = true;
-			s.time = 0;
 			s.weight = 1;
 			return true;
 		}
