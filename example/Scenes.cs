@@ -219,15 +219,17 @@ public static class Scenes
 		Obj("ExpertLevels", panel);
 	}
 
-	/// <summary>The fire robot's effect: a circle that launches a fireball (layer 9) sideways.</summary>
+	/// <summary>The fire robot's effect: a circle that shrinks away and, beside it (not under the shrinking
+	/// circle), a fireball (layer 9) that the circle launches sideways.</summary>
 	public static GameObject FireEffect()
 	{
 		GameObject go = Obj("FireCircle");
-		go.AddComponent<Renderer>();
-		FireCircle circle = go.AddComponent<FireCircle>();
+		GameObject ring = Obj("Circle", go);
+		ring.AddComponent<Renderer>();
+		FireCircle circle = ring.AddComponent<FireCircle>();
 		circle.delayTime = 0.2f;
 		circle.stayTime = 0.3f;
-		circle.spark1 = Obj("Spark1", go);
+		circle.spark1 = Obj("Spark1", ring);
 		circle.rushFireBall = Obj("RushFireBall", go);
 		GameObject ball = Obj("FireBall", circle.rushFireBall);
 		ball.layer = 9;

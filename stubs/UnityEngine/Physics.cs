@@ -173,7 +173,8 @@ namespace UnityEngine
 					flags |= CollisionFlags.Sides;
 				}
 				if (touched != null) touched.Add(new KeyValuePair<Collider, Vector3>(other, normal));
-				Rigidbody body = self.attachedRigidbody;
+				// Only the physics step (no touched list) stops a body: CharacterController.Move leaves its Rigidbody's velocity alone.
+				Rigidbody body = touched == null ? self.attachedRigidbody : null;
 				if (body && Vector3.Dot(body.velocity, normal) < 0)
 					body.velocity = normal.x != 0 ? new Vector3(0, body.velocity.y, body.velocity.z) : new Vector3(body.velocity.x, 0, body.velocity.z);
 			}
