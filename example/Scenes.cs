@@ -120,8 +120,8 @@ public static class Scenes
 		push.appMessage.AddComponent<UILabel>();
 	}
 
-	/// <summary>A walking robot, tagged Player on layer 10, with the clips its animation scripts play.</summary>
-	public static GameObject Robot(string name, GameObject parent, float x, float y)
+	/// <summary>A robot's body, tagged Player on layer 10, with the clips its animation scripts play.</summary>
+	public static GameObject Body(string name, GameObject parent, float x, float y)
 	{
 		GameObject go = Obj(name, parent, x, y);
 		go.tag = "Player";
@@ -132,6 +132,13 @@ public static class Scenes
 		Animation animation = go.AddComponent<Animation>();
 		foreach (string clip in RobotClips) animation.AddClip(new AnimationClip { name = clip }, clip);
 		go.AddComponent<AudioSource>();
+		return go;
+	}
+
+	/// <summary>A walking robot.</summary>
+	public static GameObject Robot(string name, GameObject parent, float x, float y)
+	{
+		GameObject go = Body(name, parent, x, y);
 		go.AddComponent<Controller2D>().spawnPoint = Obj(name + "Spawn", null, x, y).transform;
 		go.AddComponent<ControllerAnimation>();
 		go.AddComponent<PlatformerPushBodies>();

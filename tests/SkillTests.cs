@@ -135,15 +135,7 @@ public class SkillTests
 
 	static void Flyer(GameObject robots)
 	{
-		GameObject f = Scenes.Obj("FlyerRobot");
-		f.tag = "Player";
-		f.layer = 10;
-		CharacterController c = f.AddComponent<CharacterController>();
-		c.height = 1;
-		c.radius = 0.4f;
-		Animation a = f.AddComponent<Animation>();
-		foreach (string n in Scenes.RobotClips) a.AddClip(new AnimationClip { name = n }, n);
-		f.AddComponent<AudioSource>();
+		GameObject f = Scenes.Body("FlyerRobot", null, 0, 0);
 		f.AddComponent<Rigidbody>().useGravity = false;
 		f.AddComponent<FlyRobotController2D>();
 		f.AddComponent<FlyRobotControllerAnimation>();
