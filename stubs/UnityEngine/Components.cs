@@ -73,7 +73,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, Color> c in source.colors) colors[c.Key] = c.Value;
 		}
 		public void SetColor(string property, Color value) { if (property == "_Color") color = value; else colors[property] = value; }
-		public Color GetColor(string property) { return property == "_Color" ? color : colors[property]; }
 	}
 
 	public class Renderer : Component
@@ -101,7 +100,7 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 	}
 
-	public class AnimationEvent { public string functionName; }
+	public class AnimationEvent { }
 
 	public class AnimationState
 	{

@@ -20,7 +20,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime, timeSinceLevelLoad, realtimeSinceStartup;
+		public static float time, deltaTime, timeSinceLevelLoad;
 		public static float timeScale = 1;
 	}
 
@@ -45,7 +45,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}
@@ -129,7 +128,6 @@ namespace UnityEngine
 		public static bool GetButtonDown(string name) { return buttonsDown.Contains(name); }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
 		public static float GetAxisRaw(string name) { return GetAxis(name); }
-		public static bool GetMouseButton(int button) { return button == 0 && mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 	}
 
@@ -156,7 +154,6 @@ namespace UnityEngine
 	{
 		public readonly string url;
 		public WWW(string url) { this.url = url; }
-		public bool isDone { get { return true; } }
 		public string error { get { return null; } }
 		public Texture2D texture { get { return new Texture2D(); } }
 	}

@@ -69,10 +69,8 @@ namespace UnityEngine
 		{
 			frame++;
 			Time.deltaTime = seconds * Time.timeScale;
-			Time.unscaledDeltaTime = seconds;
 			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			Time.realtimeSinceStartup += seconds;
 
 			foreach (MonoBehaviour b in Live()) if (!b.started && Runs(b)) CallStart(b);
 			if (Time.deltaTime > 0) {
@@ -109,7 +107,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); components.Clear(); destroys.Clear(); invokes.Clear(); routines.Clear();
 			pendingLevel = null; building = false; frame = 0;
-			Time.time = Time.deltaTime = Time.timeSinceLevelLoad = Time.realtimeSinceStartup = 0;
+			Time.time = Time.deltaTime = Time.timeSinceLevelLoad = 0;
 			Time.timeScale = 1;
 			Application.loadedLevelName = string.Empty;
 			UnityEngine.Screen.width = 960; UnityEngine.Screen.height = 640; UnityEngine.Screen.fullScreen = false;
@@ -339,11 +337,6 @@ namespace UnityEngine
 		internal static void AddInvoke(MonoBehaviour b, string method, float time, float rate)
 		{
 			invokes.Add(new InvokeEntry { owner = b, method = method, due = Time.time + time, rate = rate, frame = frame });
-		}
-
-		internal static void CancelInvokes(MonoBehaviour b, string method)
-		{
-			invokes.RemoveAll(e => e.owner == b && (method == null || e.method == method));
 		}
 
 		static void RunInvokes()

@@ -36,7 +36,6 @@ namespace UnityEngine
 		public CharacterController controller;
 		public Collider collider;
 		public Vector3 point, normal, moveDirection;
-		public float moveLength;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 	}
@@ -46,13 +45,12 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool useGravity = true;
 		public bool isKinematic;
-		public float mass = 1;
 		public RigidbodyInterpolation interpolation;
-		public void AddForce(Vector3 force, ForceMode mode)
+		/// <summary>Force in the body's own axes; a velocity change (the mode the scripts use) is added at once.</summary>
+		public void AddRelativeForce(Vector3 force, ForceMode mode)
 		{
-			velocity += mode == ForceMode.VelocityChange ? force : mode == ForceMode.Impulse ? force / mass : force / mass * Time.deltaTime;
+			velocity += transform.rotation * (mode == ForceMode.VelocityChange ? force : force * Time.deltaTime);
 		}
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.rotation * force, mode); }
 	}
 
 	public class Collider : Component
@@ -110,7 +108,7 @@ namespace UnityEngine
 			isGrounded = (flags & CollisionFlags.Below) != 0;
 			foreach (KeyValuePair<Collider, Vector3> t in touched) {
 				if (!this || !t.Key) break;
-				ControllerColliderHit hit = new ControllerColliderHit { controller = this, collider = t.Key, normal = t.Value, moveDirection = motion.normalized, moveLength = motion.magnitude, point = transform.position - t.Value * Half.y };
+				ControllerColliderHit hit = new ControllerColliderHit { controller = this, collider = t.Key, normal = t.Value, moveDirection = motion.normalized, point = transform.position - t.Value * Half.y };
 				Host.Send(gameObject, "OnControllerColliderHit", hit, true);
 			}
 			return flags;
