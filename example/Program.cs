@@ -27,8 +27,7 @@ public static class Program
 		menu.SendMessage("ShowProgressBar");
 		Say("picked level " + GlobalManager.curBigLevel + "-" + GlobalManager.curSmallLevel);
 
-		Host.Load("level_" + GlobalManager.curBigLevel + "_" + GlobalManager.curSmallLevel);
-		Host.Run(4);
+		Host.Run(4.1f);
 		Transform goal = GameObject.Find("Destination").transform;
 		Say("level setup: " + Application.loadedLevelName + ", following " + GlobalManager.curTarget.name + ", " + GlobalManager.curLevelRobotsNum
 			+ " robots, " + (goal.childCount / 2) + " destination lights");

@@ -8,10 +8,11 @@ public static class Scenes
 	public static readonly string[] RobotClips = { "idle", "walk", "run", "jump", "jumpStay", "jumpFall", "attack", "magic", "death",
 		"action01", "action02", "action03", "fly", "flyquDownStay", "flyLeftRight" };
 
-	/// <summary>Registers "Menu" and every level_B_S and level_adv_B_S with the host.</summary>
+	/// <summary>Registers "Menu", "Loading" and every level_B_S and level_adv_B_S with the host.</summary>
 	public static void Register()
 	{
 		Host.Scene("Menu", () => Menu());
+		Host.Scene("Loading", () => Obj("Loading").AddComponent<Loading>());
 		for (int b = 1; b <= 6; b++) {
 			for (int s = 1; s <= 9; s++) {
 				int big = b, small = s;
@@ -80,6 +81,7 @@ public static class Scenes
 		menu.soundToggler = toggler;
 		menu.clickSound = menu.gameObject.AddComponent<AudioSource>();
 		menu.loadingPanel = Hidden("LoadingPanel");
+		menu.loadingPanel.AddComponent<GameLoader>().loadingPanel = menu.loadingPanel;
 		menu.advLevelHelp = Hidden("AdvLevelHelp");
 		GameObject bigLevels = Obj("BigLevels");
 		menu.bigLevelItems = new GameObject[4];

@@ -50,6 +50,8 @@ public class GameLoader : MonoBehaviour {
 		}else{
 			newLevelName ="level_" + GlobalManager.curBigLevel + "_" + GlobalManager.curSmallLevel;
 		}
+		GlobalManager.curLevelName = newLevelName;
+		GlobalManager.isWin = false;
 		
 		if(GlobalManager.isRunFromMenu){
 			if(newLevelName != Application.loadedLevelName){

@@ -30,6 +30,12 @@ public partial class GameMenuController : MonoBehaviour
     {
         GlobalManager.curBigLevel = bigLevelNumber;
         GlobalManager.isLoadAdvanceLevel = false;
+        int curUnlockSmallLevel = ScoreManager.GetCurUnlockSmallLevel();
+        int maxSmallLevel = (AppVersion.IsFreeVersionOrUnpurchased()) ? 4 : 9;
+        foreach (GameObject smallLevel in smallLevels) {
+            int n = int.Parse(smallLevel.name);
+            NGUITools.SetActive(smallLevel, n <= maxSmallLevel && (n == 1 || n <= curUnlockSmallLevel));
+        }
         SetupStars();
     }
 
@@ -137,8 +143,8 @@ public partial class GameMenuController : MonoBehaviour
     
     /// <summary>
     /// Child names under SmallLevels and LevelStartScores must parse as integers, or int.Parse
-    /// throws. A star icon is hidden when its number exceeds the saved score. Example: with a score
-    /// of 2, icon "3" is hidden.
+    /// throws. A star icon shows when its number is at most the saved score and hides above it.
+    /// Example: with a score of 2, icons "1" and "2" show and "3" is hidden.
     /// </summary>
     private void SetupStars()
     {
@@ -146,9 +152,7 @@ public partial class GameMenuController : MonoBehaviour
         foreach (Transform child in slview) {
             int istarstar = ScoreManager.GetLevelScore(GlobalManager.curBigLevel, int.Parse(child.gameObject.name));
             foreach (Transform starIconChild in child.transform.Find("LevelStartScores")) {
-                if (int.Parse(starIconChild.gameObject.name) > istarstar) {
-                    starIconChild.gameObject.active = false;
-                }
+                starIconChild.gameObject.active = int.Parse(starIconChild.gameObject.name) <= istarstar;
             }
         }
     }

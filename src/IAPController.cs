@@ -77,6 +77,7 @@ public class IAPController : MonoBehaviour {
 				if(!didSucceed)
 				{
 					Debug.Log("purchase error: " + error);
+					PurchaseFailed();
 				}
 				
 				if(didSucceed)
@@ -102,6 +103,7 @@ public class IAPController : MonoBehaviour {
 				if(!didSucceed)
 				{
 					Debug.Log("purchase error: " + error);
+					PurchaseFailed();
 				}
 				
 				if(didSucceed)
@@ -128,6 +130,7 @@ public class IAPController : MonoBehaviour {
 				if(!didSucceed)
 				{
 					Debug.Log("purchase error: " + error);
+					PurchaseFailed();
 				}
 				
 				if(didSucceed)
@@ -153,6 +156,7 @@ public class IAPController : MonoBehaviour {
 				if(!didSucceed)
 				{
 					Debug.Log("purchase error: " + error);
+					PurchaseFailed();
 				}
 				
 				if(didSucceed)

@@ -4,7 +4,6 @@ using Xunit;
 
 public class LevelTests
 {
-	const string Loading = "Level 'Loading' couldn't be loaded";
 	static GameObject Hud { get { return GameObject.Find("HUD"); } }
 	static InputController In { get { return RelationManager<InputController>.GetInstance(); } }
 	static Controller2D Robot(string name) { return World.Find<Controller2D>(name); }
@@ -161,16 +160,26 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void L6_LoadNextRequestsNextLevel()
+	public void L6_LoadNextReachesNextLevelWhichCanBeWon()
 	{
 		World.Reset();
-		Play(1, 1);
-		GlobalManager.PauseGameTime();
+		Play(1, 1, true);
+		Enter("FireRobot");
+		Enter("IceRobot");
+		Host.Run(1.1f);
+		Assert.Equal(0, Time.timeScale);
 		Hud.SendMessage("LoadNext");
 		Assert.Equal(2, GlobalManager.curSmallLevel);
 		Assert.Equal("level_1_2", GlobalManager.curLevelName);
-		Assert.True(Logged(Loading));
 		Assert.Equal(1, Time.timeScale);
+		Host.Run(4.1f);
+		Assert.Equal("level_1_2", Application.loadedLevelName);
+		Assert.Contains("Umeng GA.StartLevel level_1_2", Host.Log);
+		Enter("FireRobot");
+		Enter("IceRobot");
+		Host.Run(1.1f);
+		Assert.True(In.uiPanels[0].activeSelf);
+		Assert.False(ScoreManager.IsLevelLocked(1, 2));
 	}
 
 	[Fact]
@@ -268,20 +277,15 @@ public class LevelTests
 		Host.Run(0.6f);
 		Assert.True(GlobalManager.isPlaying);
 
+		GameObject hud = Hud;
 		GlobalManager.PauseGameTime();
 		GlobalManager.isWin = true;
-		Hud.SendMessage("BackToMenu");
-		Assert.True(GlobalManager.isRunFromGameScene);
-		Assert.Equal(1, Time.timeScale);
-		Assert.Equal("Menu", GlobalManager.curLevelName);
-		Assert.True(Logged(Loading));
-		Assert.False(GlobalManager.isWin);
-
-		Host.Log.Clear();
-		GlobalManager.PauseGameTime();
 		Hud.SendMessage("RestartLevel");
-		Assert.True(Logged(Loading));
 		Assert.Equal(1, Time.timeScale);
+		Host.Run(0.1f);
+		Assert.True(hud == null);
+		Assert.Equal("level_1_1", Application.loadedLevelName);
+		Assert.False(GlobalManager.isWin);
 
 		GlobalManager.curLevelName = "";
 		Hud.SendMessage("ShowRateGameMenu");
@@ -293,6 +297,16 @@ public class LevelTests
 		GlobalManager.curLevelName = "";
 		Hud.SendMessage("ShowRateGameMenu");
 		Assert.Equal("Menu", GlobalManager.curLevelName);
+
+		GlobalManager.PauseGameTime();
+		GlobalManager.isWin = true;
+		Hud.SendMessage("BackToMenu");
+		Assert.True(GlobalManager.isRunFromGameScene);
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(GlobalManager.isWin);
+		Host.Run(0.1f);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("GameMenuController"));
 	}
 
 	// Both robots put on x (the two push each other apart by up to their width).

@@ -1,4 +1,5 @@
 using System.Linq;
+using Prime31;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,11 @@ public class MenuTests
 		foreach (Transform item in GameObject.Find("SmallLevels").transform)
 			foreach (Transform star in item.Find("LevelStartScores"))
 				Assert.Equal(int.Parse(star.name) <= scores[int.Parse(item.name) - 1], star.gameObject.activeSelf);
+	}
+
+	static void AssertOffered(GameMenuController menu, int upTo)
+	{
+		Assert.Equal(menu.smallLevels.Select(g => int.Parse(g.name) <= upTo), menu.smallLevels.Select(g => g.activeSelf));
 	}
 
 	static void SaveScores(int big, params int[] scores)
@@ -96,14 +102,37 @@ public class MenuTests
 	public void M4_LevelPanelsFollowSavedProgress()
 	{
 		World.Reset();
-		GlobalManager.curBigLevel = 2;
-		ScoreManager.UnlockLevel(1, 4);
-		SaveScores(2, 2, 0, 1);
 		GameMenuController menu = Open();
 		Send("InitBigLevelMenuData");
-		Assert.Equal(new[] { true, true, false, false }, menu.bigLevelItems.Select(g => g.activeSelf));
+		Assert.Equal(new[] { true, false, false, false }, menu.bigLevelItems.Select(g => g.activeSelf));
+		menu.DoInitSmallLevelMenuData(1);
+		AssertOffered(menu, 1);
+		ScoreManager.UnlockLevel(1, 1);
+		ScoreManager.UnlockLevel(1, 2);
 		menu.BackToSmallLevelMenu();
-		AssertStars(2, 0, 1, 0, 0, 0, 0, 0, 0);
+		AssertOffered(menu, 3);
+		for (int s = 3; s <= 8; s++) ScoreManager.UnlockLevel(1, s);
+		menu.DoInitSmallLevelMenuData(1);
+		AssertOffered(menu, 4);
+		Send("InitBigLevelMenuData");
+		Assert.Equal(new[] { true, true, false, false }, menu.bigLevelItems.Select(g => g.activeSelf));
+		IAP.purchasesSucceed = true;
+		try {
+			IAPController.Instance.DoBuyFullVersion();
+		} finally {
+			IAP.purchasesSucceed = false;
+		}
+		Host.Run(1.1f);
+		menu = World.Find<GameMenuController>("GameMenuController");
+		menu.DoInitSmallLevelMenuData(1);
+		AssertOffered(menu, 9);
+
+		SaveScores(3, 2, 1, 3);
+		SaveScores(4, 3, 3, 3);
+		menu.DoInitSmallLevelMenuData(3);
+		AssertStars(2, 1, 3, 0, 0, 0, 0, 0, 0);
+		menu.DoInitSmallLevelMenuData(4);
+		AssertStars(3, 3, 3, 0, 0, 0, 0, 0, 0);
 		menu.InitAdvanceLevelMenuData();
 		Assert.True(menu.advLevelHelp.activeSelf);
 		Assert.All(menu.advanceLevels, g => Assert.False(g.activeSelf));
@@ -138,21 +167,27 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_ChooseLevelAndShowLoading()
+	public void M5_ChooseLevelAndItsLoadingPanelLoadsIt()
 	{
 		World.Reset();
 		GameMenuController menu = Open();
-		Transform items = GameObject.Find("SmallLevels").transform;
-		Send("SelectSmallLevel", items.Find("3").gameObject);
+		Send("SelectSmallLevel", GameObject.Find("SmallLevels").transform.Find("3").gameObject);
 		Assert.Equal(3, GlobalManager.curSmallLevel);
-		Send("SelectSmallLevel", items.Find("8").gameObject);
-		Assert.Equal(8, GlobalManager.curSmallLevel);
 		Send("ShowProgressBar");
 		Assert.True(menu.loadingPanel.activeSelf);
-		menu.loadingPanel.SetActive(false);
+		Host.Run(1);
+		Assert.Equal("level_1_3", Application.loadedLevelName);
+		Assert.Equal("level_1_3", GlobalManager.curLevelName);
+		Assert.Contains("Umeng GA.StartLevel level_1_3", Host.Log);
+
+		World.Reset();
+		Open();
+		Send("SelectSmallLevel", GameObject.Find("SmallLevels").transform.Find("2").gameObject);
 		Send("LoadAdvanceLevel");
+		Host.Run(1);
 		Assert.True(GlobalManager.isLoadAdvanceLevel);
-		Assert.True(menu.loadingPanel.activeSelf);
+		Assert.Equal("level_adv_1_2", Application.loadedLevelName);
+		Assert.Equal("level_adv_1_2", GlobalManager.curLevelName);
 	}
 
 	[Fact]

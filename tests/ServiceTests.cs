@@ -54,6 +54,7 @@ public class ServiceTests
 		IAPController store = IAPController.Instance;
 		store.SendMessage("DoBuyUnlockBasic", store.gameObject);
 		Assert.True(Panels()[2].activeSelf);
+		Assert.True(Panels()[0].activeSelf);
 		Assert.False(Panels()[1].activeSelf);
 		Assert.Equal(0, ScoreManager.GetHasBuyIAP(ScoreManager.IAPUnlockBasicLevelsKey));
 		Assert.True(AppVersion.IsFreeVersionOrUnpurchased());
@@ -204,6 +205,7 @@ public class ServiceTests
 				store.SendMessage(buys[i], store.gameObject);
 				Host.Run(2);
 				Assert.True(store);
+				Assert.True(Panels()[0].activeSelf);
 				Assert.False(Panels()[1].activeSelf);
 				for (int p = 0; p < parts.Length; p++) Assert.False(parts[p]());
 				IAP.purchasesSucceed = true;
