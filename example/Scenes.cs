@@ -81,7 +81,7 @@ public static class Scenes
 		menu.soundToggler = toggler;
 		menu.clickSound = menu.gameObject.AddComponent<AudioSource>();
 		menu.loadingPanel = Hidden("LoadingPanel");
-		menu.loadingPanel.AddComponent<GameLoader>().loadingPanel = menu.loadingPanel;
+		menu.loadingPanel.AddComponent<GameLoader>();
 		menu.advLevelHelp = Hidden("AdvLevelHelp");
 		GameObject bigLevels = Obj("BigLevels");
 		menu.bigLevelItems = new GameObject[4];
