@@ -193,6 +193,7 @@ public class CameraFocus : MonoBehaviour {
 			if (touchedTarget != cur.gameObject ) {
 				cur.SendMessage("SetControllable", false, SendMessageOptions.DontRequireReceiver);
 				touchedTarget.SendMessage("SetControllable", true, SendMessageOptions.DontRequireReceiver);
+				curRobotIndex = targets.IndexOf(touchedTarget.transform);
 				RelationManager<CameraScrolling>.GetInstance().SetTarget(touchedTarget.transform);
 				
 				Vector3 arrowPosition = touchedTarget.transform.position;

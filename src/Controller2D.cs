@@ -211,7 +211,7 @@ public class Controller2D : MonoBehaviour
 		}
 
 
-		if (jump.enabled && Time.time < jump.lastButtonTime + jump.timeout) 
+		if (jump.enabled && controller.isGrounded && Time.time < jump.lastButtonTime + jump.timeout) 
 		{			
 			lastJumpTime = Time.time;
 			

@@ -78,9 +78,8 @@ public class Destination : MonoBehaviour {
 
 	private void OffLight()
 	{
-		// At index 0 this decrements to -1 and indexes the array; an index equal to lightNum is
-		// ignored, so the top light never turns off.
-		if(curLightOnIndex >= lightNum || curLightOnIndex < 0)
+		// Lights turn off from the top; with none on there is nothing to turn off.
+		if(curLightOnIndex > lightNum || curLightOnIndex <= 0)
 		{
 			return;
 		}

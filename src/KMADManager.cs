@@ -98,7 +98,7 @@ public class KMADManager : MonoBehaviour {
 	private void CreateAdsManager()
 	{
 		// Builds an AdsManager only when none exists in the scene. If another one already exists,
-		// the adsManager field is left as it was.
+		// the adsManager field takes it.
 		if(FindObjectOfType<AdsManager>()==null)
 		{
 			GameObject EDM = new GameObject();
@@ -121,6 +121,7 @@ public class KMADManager : MonoBehaviour {
             adsManager.DOStart();
 
 		}
+		else adsManager = FindObjectOfType<AdsManager>();
 		
 	}
 

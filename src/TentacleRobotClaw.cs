@@ -1,12 +1,13 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class TentacleRobotClaw : MonoBehaviour
 {
 	public float armLength = 1;
 	public GameObject armJoint; //this is our second object that we want the arm piece to follow
 	
-	GameObject catchedGameObject;
+	List<GameObject> catchedGameObjects = new List<GameObject>();
 
 	private Vector3 startPos;
 	private Vector3 curPos;
@@ -39,7 +40,8 @@ public class TentacleRobotClaw : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter(Collider other ){
 		if(other.gameObject.tag == "breakableTag"){
-			catchedGameObject = other.gameObject;
+			GameObject catchedGameObject = other.gameObject;
+			catchedGameObjects.Add(catchedGameObject);
 			catchedGameObject.transform.parent = transform;
 			//关掉物体重力让物体飞起来
 			catchedGameObject.GetComponent<Rigidbody>().useGravity = false;
@@ -47,10 +49,11 @@ public class TentacleRobotClaw : MonoBehaviour
 	}
 
 	/// <summary>
-	/// When the claw goes, the caught object regains gravity and is detached.
+	/// When the claw goes, each caught object regains gravity and is detached.
 	/// </summary>
 	void OnDestroy()
 	{
+		foreach(GameObject catchedGameObject in catchedGameObjects)
 		if(catchedGameObject)
 		{
 			catchedGameObject.GetComponent<Rigidbody>().useGravity = true;

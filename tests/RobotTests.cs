@@ -78,6 +78,19 @@ public class RobotTests
 	}
 
 	[Fact]
+	public void NoJumpWhileFallingOffALedge()
+	{
+		World.Reset(); World.Level();
+		GameObject fire = G("FireRobot");
+		At(fire, -40, 1);
+		Host.Run(0.3f);
+		G("HUD").SendMessage("JumpTouchPadPressed");
+		Host.Frame();
+		Assert.False(C(fire).IsJumping());
+		Assert.True(C(fire).movement.verticalSpeed < 0);
+	}
+
+	[Fact]
 	public void R3_AnimationFollowsMovementDeathAndLostCamera()
 	{
 		World.Reset(); World.Level();

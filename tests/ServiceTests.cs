@@ -150,6 +150,17 @@ public class ServiceTests
 	}
 
 	[Fact]
+	public void AdsUseAnAdsManagerAlreadyInTheScene()
+	{
+		World.Reset();
+		UnityEngine.Object.DontDestroyOnLoad(Scenes.Obj("ExistingAds").AddComponent<AdsManager>().gameObject);
+		KMADManager ads = Menu();
+		GlobalManager.curSmallLevel = 2;
+		ads.ShowADBanner();
+		Assert.Equal(1, Count("AdsManager.ShowBanner"));
+	}
+
+	[Fact]
 	public void BannerShowsOnceAndHidesAfter15SecondsOfGameTime()
 	{
 		World.Reset();

@@ -119,6 +119,25 @@ public class SkillTests
 	}
 
 	[Fact]
+	public void ClawReleasesEveryBreakableItCaught()
+	{
+		World.Reset();
+		Level(Claw);
+		GameObject low = Box("Low", -11, 0.75f, 1, 0.5f), high = Box("High", -11, 1.25f, 1, 0.5f);
+		foreach (GameObject b in new[] { low, high }) { b.tag = "breakableTag"; b.AddComponent<Rigidbody>(); }
+		Select("ClawRobot");
+		Walk(-1);
+		Fire();
+		Host.Run(5);
+		Assert.True(F("Claw(Clone)") == null);
+		foreach (GameObject b in new[] { low, high }) {
+			Assert.True(b != null);
+			Assert.Null(b.transform.parent);
+			Assert.True(b.GetComponent<Rigidbody>().useGravity);
+		}
+	}
+
+	[Fact]
 	public void ClawReachCappedAt12()
 	{
 		World.Reset();
