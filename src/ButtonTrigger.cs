@@ -54,7 +54,7 @@ public class ButtonTrigger : MonoBehaviour {
 			// the doors still move.
 			if(Time.time - lastSoundTime > 0.5f)
 			{
-				RelationManager<SoundController>.GetInstance().PlaySound(19);
+				RelationManager<SoundController>.GetInstance().PlaySound((int) SoundType.DOOR_OPEN);
 				lastSoundTime = Time.time;
 				
 				GetComponent<Animation>().Play("pressed");

@@ -20,8 +20,8 @@ public class DeathTrigger : MonoBehaviour {
 
 	IEnumerator DelayPuaseGame(){
 		yield return new WaitForSeconds(1);
-		RelationManager<SoundController>.GetInstance().PlaySound(1);
-		RelationManager<InputController>.GetInstance("InputController").ShowPauseDialog(4);
+		RelationManager<SoundController>.GetInstance().PlaySound((int) SoundType.GAMEOVER);
+		RelationManager<InputController>.GetInstance("InputController").ShowPauseDialog((int) KMGlobalVar.pauseGameMenu.GAME_OVER);
 		RelationManager<SoundController>.GetInstance().StopGameBGM();
 	}
 

@@ -129,14 +129,14 @@ public partial class GameMenuController : MonoBehaviour
 
     private void ShowHelpFromMenuBigLevel()
     {
-        RelationManager<SoundController>.GetInstance().PlaySound(17);
+        RelationManager<SoundController>.GetInstance().PlaySound((int) SoundType.OPEN_RATE_PANEL);
         GlobalManager.SetFullScreen(false);
         helpBackToPrePanel = "MenuBigLevel";
     }
 
     private void ShowHelpFromSmallLevel()
     {
-        RelationManager<SoundController>.GetInstance().PlaySound(17);
+        RelationManager<SoundController>.GetInstance().PlaySound((int) SoundType.OPEN_RATE_PANEL);
         GlobalManager.SetFullScreen(false);
         helpBackToPrePanel = "MenuSmallLevel";
     }
@@ -158,7 +158,7 @@ public partial class GameMenuController : MonoBehaviour
     }
     
     private void HideHelp() {
-        RelationManager<SoundController>.GetInstance().PlaySound(17);
+        RelationManager<SoundController>.GetInstance().PlaySound((int) SoundType.OPEN_RATE_PANEL);
 
         // Star icons are refreshed only when help was opened from the small-level panel.
         if ("MenuSmallLevel" == helpBackToPrePanel) {

@@ -142,12 +142,12 @@ public class GlobalManager : MonoBehaviour {
 		}
 		
 		/// <summary>
-		/// Stores the requested state as 1 or 0 under "isFullScreen".
+		/// Stores the requested state as 1 or 0 under isFullScreenKey.
 		/// </summary>
 		public static void SetFullScreen (bool isFull) {
 			if (!isPortable) {
 				Screen.fullScreen = isFull;
-				PlayerPrefs.SetInt("isFullScreen", (isFull) ? 1 : 0);
+				PlayerPrefs.SetInt(isFullScreenKey, (isFull) ? 1 : 0);
 				PlayerPrefs.Save();
 			}
 		}
