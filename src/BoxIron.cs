@@ -12,7 +12,7 @@ public class BoxIron : MonoBehaviour {
 					return;
 				}
 			}
-			GameObject curEffect = (GameObject)Instantiate(effect, transform.position, Quaternion.identity) as GameObject;
+			Instantiate(effect, transform.position, Quaternion.identity);
 			Destroy (other.gameObject, 0);
 
 		}

@@ -26,11 +26,11 @@ public class ControllerAnimation : MonoBehaviour
 	
 	void Start ()
 	{
-		((Animation)(GetComponent<Animation>())).Stop();
-		((Animation)(GetComponent<Animation>())).Play("idle");
+		GetComponent<Animation>().Stop();
+		GetComponent<Animation>().Play("idle");
 
 		//HACK:Setting animations to loop
-		((Animation)(GetComponent<Animation>())).wrapMode = WrapMode.Loop;
+		GetComponent<Animation>().wrapMode = WrapMode.Loop;
 
 		//this prevents player from doin jumping animation at the start of the level
 		int jumpLayer = 1;

@@ -42,9 +42,7 @@ public class FireBall : MonoBehaviour
         Vector3 instantiatePos= effectTransform.position + new Vector3(-controller.GetDirection2().x / 2, 0, 0);
 
 
-        GameObject effectGO = (GameObject)Instantiate(effectPrefab, 
-                                                        instantiatePos,
-                                                        Quaternion.identity);
+        Instantiate(effectPrefab, instantiatePos, Quaternion.identity);
 
         // Stored with the same sign as the spawn offset.
         GlobalManager.curEffectDirection = -controller.GetDirection2().x;

@@ -23,7 +23,7 @@ public class Firer : MonoBehaviour {
 			
 			RelationManager<SoundController>.GetInstance().PlaySound(6);
 			
-			GameObject curEffect = (GameObject)Instantiate(effect, transform.position + offset , Quaternion.identity);
+			Instantiate(effect, transform.position + offset , Quaternion.identity);
 			
 			Destroy (other.gameObject, 0);
 			Destroy (gameObject, 0);

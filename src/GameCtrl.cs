@@ -9,9 +9,9 @@ public class GameCtrl : MonoBehaviour {
 	void Awake(){
 		if(gameObject != null && gamePrafab_uni != null){
 			if(GlobalManager.DetectDevice() == "iPad"){
-				GameObject go = Instantiate(gamePrafab_uni,Vector3.zero,Quaternion.identity) as GameObject;
+				Instantiate(gamePrafab_uni,Vector3.zero,Quaternion.identity);
 			}else{
-				GameObject go = Instantiate(gamePrafab_uni,Vector3.zero,Quaternion.identity) as GameObject;
+				Instantiate(gamePrafab_uni,Vector3.zero,Quaternion.identity);
 			}
 		}
 	}
