@@ -150,9 +150,9 @@ public partial class GameMenuController : MonoBehaviour
     {
         Transform slview = GameObject.Find("SmallLevels").transform;
         foreach (Transform child in slview) {
-            int istarstar = ScoreManager.GetLevelScore(GlobalManager.curBigLevel, int.Parse(child.gameObject.name));
+            int levelScore = ScoreManager.GetLevelScore(GlobalManager.curBigLevel, int.Parse(child.gameObject.name));
             foreach (Transform starIconChild in child.transform.Find("LevelStartScores")) {
-                starIconChild.gameObject.active = int.Parse(starIconChild.gameObject.name) <= istarstar;
+                starIconChild.gameObject.active = int.Parse(starIconChild.gameObject.name) <= levelScore;
             }
         }
     }
