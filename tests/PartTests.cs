@@ -70,7 +70,7 @@ public class PartTests
 		World.Reset();
 		Level();
 		Transform d = Lever();
-		Animation a = F("Lever").GetComponent<Animation>();
+		Animation a = Named("Lever").GetComponent<Animation>();
 		Walk(1, 0.9f);
 		Assert.Equal(5, d.position.y, 3);
 		Assert.Equal("sound19", Sound());
@@ -86,7 +86,7 @@ public class PartTests
 		World.Reset();
 		Level();
 		Transform d = Lever();
-		GameObject r = F("FireRobot");
+		GameObject r = Named("FireRobot");
 		Put(r, 2.5f);
 		Put(r, 0);
 		Put(r, 2.5f);
@@ -106,13 +106,13 @@ public class PartTests
 		Box("DeathZone", 2.5f, 1, 1, 1, true).AddComponent<DeathTrigger>();
 		Host.Axis("Horizontal", 1);
 		Host.Run(0.9f);
-		GameObject r = F("FireRobot");
+		GameObject r = Named("FireRobot");
 		Assert.True(r.GetComponent<Animation>().IsPlaying("death"));
 		Assert.Equal("sound25", Sound());
-		Assert.False(C(r).canControl);
+		Assert.False(Controller(r).canControl);
 		Assert.True(GlobalManager.isGameOver);
 		Host.Run(1);
-		Assert.True(F("MenuGameOver").activeSelf);
+		Assert.True(Named("MenuGameOver").activeSelf);
 		Assert.Equal(0, Time.timeScale);
 	}
 
@@ -143,7 +143,7 @@ public class PartTests
 		t.size = new Vector3(1, 5, 1);
 		belt.AddComponent<ConveyorBelt>().isRightDirection = false;
 		Host.Run(1);
-		Assert.Equal(-2.6f, F("IceRobot").transform.position.x, 2);
+		Assert.Equal(-2.6f, Named("IceRobot").transform.position.x, 2);
 	}
 
 	[Fact]
@@ -157,7 +157,7 @@ public class PartTests
 		Host.Axis("Horizontal", 1);
 		Host.Run(0.8f);
 		Host.Axis("Horizontal", 0);
-		Transform r = F("FireRobot").transform;
+		Transform r = Named("FireRobot").transform;
 		Assert.InRange(r.position.x, -6, -5);
 		Assert.Equal("sound8", Sound());
 		Quaternion q = b.rotation;
@@ -176,7 +176,7 @@ public class PartTests
 		Scenes.Obj("Portals").AddComponent<Portal>();
 		Portal("PortalA", 2.5f);
 		Walk(1, 0.9f);
-		Assert.InRange(F("FireRobot").transform.position.x, 2, 3);
+		Assert.InRange(Named("FireRobot").transform.position.x, 2, 3);
 	}
 
 	[Fact]
@@ -228,15 +228,15 @@ public class PartTests
 		Fire();
 		Host.Run(1.5f);
 		Assert.True(firer == null);
-		Assert.Equal(new Vector3(4, 1.8f, 0), F("Flame(Clone)").transform.position);
+		Assert.Equal(new Vector3(4, 1.8f, 0), Named("Flame(Clone)").transform.position);
 		Assert.Equal("sound6", Sound());
 		Fire();
 		Host.Run(1.5f);
 		Assert.True(iron);
-		Assert.Equal(new Vector3(5, 1, 0), F("Spark(Clone)").transform.position);
-		Assert.True(F("FireBall") == null);
+		Assert.Equal(new Vector3(5, 1, 0), Named("Spark(Clone)").transform.position);
+		Assert.True(Named("FireBall") == null);
 
-		GameObject foot = Scenes.Obj("FootEffect", F("IceRobot"), -2, 0.5f);
+		GameObject foot = Scenes.Obj("FootEffect", Named("IceRobot"), -2, 0.5f);
 		foot.AddComponent<Foot>().collisionParticleEffect = spark;
 		foot.GetComponent<Rigidbody>().isKinematic = true;
 		foot.GetComponent<Collider>().isTrigger = true;

@@ -4,16 +4,16 @@ using Xunit;
 
 public class SkillTests
 {
-	internal static GameObject F(string n) { return GameObject.Find(n); }
-	internal static Controller2D C(GameObject g) { return g.GetComponent<Controller2D>(); }
-	internal static string Sound() { return F("SoundController").GetComponent<AudioSource>().lastPlayed.name; }
+	internal static GameObject Named(string n) { return GameObject.Find(n); }
+	internal static Controller2D Controller(GameObject g) { return g.GetComponent<Controller2D>(); }
+	internal static string Sound() { return Named("SoundController").GetComponent<AudioSource>().lastPlayed.name; }
 	internal static void Fire() { Host.Key(KeyCode.Return, true); Host.Frame(); Host.Key(KeyCode.Return, false); }
 	internal static void Walk(float dir, float s = 0.3f) { Host.Axis("Horizontal", dir); Host.Run(s); Host.Axis("Horizontal", 0); Host.Run(1); }
 	static void Select(string n) { Camera.main.SendMessage("SetTargetByName", n); }
 
 	internal static void Level(Action<GameObject> add = null)
 	{
-		Host.Scene("t", () => { Scenes.Level(1, 1); if (add != null) add(F("Robots")); });
+		Host.Scene("t", () => { Scenes.Level(1, 1); if (add != null) add(Named("Robots")); });
 		World.Level("t");
 	}
 
@@ -29,18 +29,18 @@ public class SkillTests
 	{
 		World.Reset();
 		Level();
-		GameObject r = F("FireRobot");
+		GameObject r = Named("FireRobot");
 		Walk(1);
 		float x = r.transform.position.x;
 		Fire();
-		Assert.Equal(x - 0.5f, F("FireCircle(Clone)").transform.position.x, 2);
+		Assert.Equal(x - 0.5f, Named("FireCircle(Clone)").transform.position.x, 2);
 		Assert.Equal(-1, GlobalManager.curEffectDirection);
 		Assert.True(r.GetComponent<Animation>().IsPlaying("attack"));
 		Assert.Equal("sound7", Sound());
 		Host.Run(1.1f);
-		Assert.False(C(r).canControl);
+		Assert.False(Controller(r).canControl);
 		Host.Run(0.2f);
-		Assert.True(C(r).canControl);
+		Assert.True(Controller(r).canControl);
 	}
 
 	[Fact]
@@ -48,20 +48,20 @@ public class SkillTests
 	{
 		World.Reset();
 		Level();
-		GameObject r = F("IceRobot");
+		GameObject r = Named("IceRobot");
 		Select("IceRobot");
 		Walk(-1);
 		Vector3 p = r.transform.position;
 		Fire();
-		Transform b = F("EffectObjectsHolder").transform.GetChild(0);
+		Transform b = Named("EffectObjectsHolder").transform.GetChild(0);
 		Assert.Equal(p.x - 1.3f, b.position.x, 2);
 		Assert.Equal(p.y + 0.8f, b.position.y, 2);
-		Assert.Equal("4", F("IceNum").GetComponent<UILabel>().text);
+		Assert.Equal("4", Named("IceNum").GetComponent<UILabel>().text);
 		Assert.Equal("sound4", Sound());
 		Host.Run(0.7f);
-		Assert.False(C(r).canControl);
+		Assert.False(Controller(r).canControl);
 		Host.Run(0.2f);
-		Assert.True(C(r).canControl);
+		Assert.True(Controller(r).canControl);
 		Host.Run(0.2f);
 		Assert.Equal(new Vector3(3, 1, 6), b.localScale);
 	}
@@ -73,8 +73,8 @@ public class SkillTests
 		Level();
 		Select("IceRobot");
 		for (int i = 0; i < 6; i++) { Fire(); Host.Run(0.9f); }
-		Assert.Equal(5, F("EffectObjectsHolder").transform.childCount);
-		Assert.Equal("0", F("IceNum").GetComponent<UILabel>().text);
+		Assert.Equal(5, Named("EffectObjectsHolder").transform.childCount);
+		Assert.Equal("0", Named("IceNum").GetComponent<UILabel>().text);
 		Assert.Equal("sound5", Sound());
 	}
 
@@ -94,28 +94,28 @@ public class SkillTests
 	{
 		World.Reset();
 		Level(Claw);
-		GameObject r = F("ClawRobot"), b = Box("Crate", -12, 1.5f, 1, 2);
+		GameObject r = Named("ClawRobot"), b = Box("Crate", -12, 1.5f, 1, 2);
 		b.tag = "breakableTag";
 		b.AddComponent<Rigidbody>();
 		Select("ClawRobot");
 		Walk(-1);
 		float x = r.transform.position.x, d = x + 11.5f;
 		Fire();
-		GameObject claw = F("Claw(Clone)");
+		GameObject claw = Named("Claw(Clone)");
 		Host.Run(0.55f + d / 5);
 		Assert.Equal(x - d, claw.transform.position.x, 3);
-		Assert.Equal(claw.transform.position.x, F("Joint").transform.position.x, 3);
+		Assert.Equal(claw.transform.position.x, Named("Joint").transform.position.x, 3);
 		Assert.Same(claw.transform, b.transform.parent);
 		Assert.False(b.GetComponent<Rigidbody>().useGravity);
-		Assert.False(C(r).canControl);
+		Assert.False(Controller(r).canControl);
 		Host.Run(0.5f + d / 5);
 		Assert.Equal(x, claw.transform.position.x, 3);
-		Assert.False(C(r).canControl);
+		Assert.False(Controller(r).canControl);
 		Host.Run(0.1f);
 		Assert.True(claw == null);
 		Assert.Null(b.transform.parent);
 		Assert.True(b.GetComponent<Rigidbody>().useGravity);
-		Assert.True(C(r).canControl);
+		Assert.True(Controller(r).canControl);
 	}
 
 	[Fact]
@@ -129,7 +129,7 @@ public class SkillTests
 		Walk(-1);
 		Fire();
 		Host.Run(5);
-		Assert.True(F("Claw(Clone)") == null);
+		Assert.True(Named("Claw(Clone)") == null);
 		foreach (GameObject b in new[] { low, high }) {
 			Assert.True(b != null);
 			Assert.Null(b.transform.parent);
@@ -142,14 +142,14 @@ public class SkillTests
 	{
 		World.Reset();
 		Level(Claw);
-		GameObject r = F("ClawRobot");
+		GameObject r = Named("ClawRobot");
 		Box("Wall", -30, 2, 1, 4);
 		Select("ClawRobot");
 		Walk(-1);
 		float x = r.transform.position.x;
 		Fire();
 		Host.Run(3);
-		Assert.Equal(x - 12, F("Claw(Clone)").transform.position.x, 2);
+		Assert.Equal(x - 12, Named("Claw(Clone)").transform.position.x, 2);
 	}
 
 	static void Flyer(GameObject robots)
@@ -172,11 +172,11 @@ public class SkillTests
 	{
 		World.Reset();
 		Level(Flyer);
-		GameObject w = F("WingRobot");
+		GameObject w = Named("WingRobot");
 		Select("WingRobot");
 		Vector3 p = w.transform.position;
 		Fire();
-		GameObject f = F("FlyerRobot(Clone)");
+		GameObject f = Named("FlyerRobot(Clone)");
 		Assert.False(w.activeSelf);
 		Assert.Equal(p, f.transform.position);
 		Assert.Same(f.transform, RelationManager<CameraScrolling>.GetInstance().GetTarget());
@@ -197,7 +197,7 @@ public class SkillTests
 		Assert.True(w.activeSelf);
 		Assert.Equal(p.x, w.transform.position.x);
 		Assert.Same(w.transform, RelationManager<CameraScrolling>.GetInstance().GetTarget());
-		Assert.True(C(w).canControl);
+		Assert.True(Controller(w).canControl);
 	}
 
 	static GameObject Shield(float x)
@@ -229,7 +229,7 @@ public class SkillTests
 		Shield(-2);
 		Laser(-2);
 		Host.Frame();
-		Transform s = F("Shield(Clone)").transform, r = F("IceRobot").transform;
+		Transform s = Named("Shield(Clone)").transform, r = Named("IceRobot").transform;
 		Host.Run(0.2f);
 		for (int i = 2; i >= 0; i--) {
 			Host.Run(1);
@@ -243,10 +243,10 @@ public class SkillTests
 		Assert.True(s == null);
 		Assert.False(GlobalManager.underShield);
 		Host.Run(0.5f);
-		Assert.True(F("FireRobot").GetComponent<Animation>().IsPlaying("death"));
+		Assert.True(Named("FireRobot").GetComponent<Animation>().IsPlaying("death"));
 		Assert.True(GlobalManager.isGameOver);
 		Host.Run(1);
-		Assert.True(F("MenuGameOver").activeSelf);
+		Assert.True(Named("MenuGameOver").activeSelf);
 	}
 
 	static GameObject Treasure()
@@ -267,18 +267,18 @@ public class SkillTests
 	{
 		World.Reset();
 		Level();
-		Vector3 p = F("FireRobot").transform.position;
+		Vector3 p = Named("FireRobot").transform.position;
 		Treasure();
 		Host.Run(0.05f);
-		GameObject n = F("WingRobot");
-		Assert.True(F("FireRobot") == null);
-		Assert.Same(F("Robots").transform, n.transform.parent);
+		GameObject n = Named("WingRobot");
+		Assert.True(Named("FireRobot") == null);
+		Assert.Same(Named("Robots").transform, n.transform.parent);
 		Assert.Equal(p, n.transform.position);
 		Assert.Same(n.transform, RelationManager<CameraScrolling>.GetInstance().GetTarget());
-		Assert.False(C(n).canControl);
+		Assert.False(Controller(n).canControl);
 		Host.Run(1);
-		Assert.True(C(n).canControl);
-		Assert.True(F("Treasure") == null);
+		Assert.True(Controller(n).canControl);
+		Assert.True(Named("Treasure") == null);
 	}
 
 	[Fact]
@@ -286,7 +286,7 @@ public class SkillTests
 	{
 		World.Reset();
 		Level();
-		GameObject w = Box("Wire", 0, 1, 1, 1, true), r = F("FireRobot");
+		GameObject w = Box("Wire", 0, 1, 1, 1, true), r = Named("FireRobot");
 		w.AddComponent<Animation>().AddClip(new AnimationClip(), "spin");
 		w.AddComponent<AudioSource>();
 		WireRobot wr = w.AddComponent<WireRobot>();
@@ -301,13 +301,13 @@ public class SkillTests
 		wr.petPrefab.AddComponent<FollowPosition>();
 		Host.Run(0.05f);
 		Assert.True(pe.emit);
-		Assert.False(C(r).canControl);
-		Controller2D c = C(r);
+		Assert.False(Controller(r).canControl);
+		Controller2D c = Controller(r);
 		int changes = (r.transform.localScale != Vector3.one ? 1 : 0) + (c.movement.walkSpeed != 1.4f ? 1 : 0)
-			+ (c.jump.height != 1 ? 1 : 0) + (F("Pet(Clone)") ? 1 : 0);
+			+ (c.jump.height != 1 ? 1 : 0) + (Named("Pet(Clone)") ? 1 : 0);
 		Assert.Equal(1, changes);
 		Host.Run(3);
-		Assert.True(C(r).canControl);
+		Assert.True(Controller(r).canControl);
 		Assert.False(w.GetComponent<Collider>().enabled);
 		Assert.False(wr.robotRender.GetComponent<Renderer>().enabled);
 	}
@@ -326,7 +326,7 @@ public class SkillTests
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType<FireCircle>());
 		Fire();
 		Host.Run(0.6f);
-		F("HUD").SendMessage("Skill");
+		Named("HUD").SendMessage("Skill");
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<FireCircle>());
 	}
 
@@ -341,7 +341,7 @@ public class SkillTests
 		Host.Run(1.1f);
 		UnityEngine.Object.Destroy(l);
 		ShieldPower sp = RelationManager<ShieldPower>.GetInstance("IceRobot");
-		Renderer s = F("Shield(Clone)").GetComponent<Renderer>();
+		Renderer s = Named("Shield(Clone)").GetComponent<Renderer>();
 		Assert.Equal(2, sp.GetShieldPower());
 		Shield(-2);
 		Host.Frame();
@@ -374,10 +374,10 @@ public class SkillTests
 		Level();
 		Treasure();
 		Host.Run(0.05f);
-		GameObject ice = F("IceRobot");
+		GameObject ice = Named("IceRobot");
 		ice.transform.position = Vector3.up;
 		Host.Run(0.5f);
-		Assert.Same(F("Robots").transform, ice.transform.parent);
-		Assert.Equal(2, F("Robots").transform.childCount);
+		Assert.Same(Named("Robots").transform, ice.transform.parent);
+		Assert.Equal(2, Named("Robots").transform.childCount);
 	}
 }
